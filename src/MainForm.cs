@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
-using Microsoft.Data.Odbc;
+using System.Data.Odbc;
 
 namespace MySql_Schema
 {

@@ -1,4 +1,4 @@
-using Microsoft.Data.Odbc;
+using System.Data.Odbc;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -200,10 +200,14 @@ namespace MySql_Schema
 						strIsNullable = "";
 					}
 
-					// Only "PRI" is rewritten; any other key value is appended as read.
+					// Only "PRI" is written, as PRIMARY KEY; other key kinds (indexes) are left out.
 					if(strIsKey.Equals("PRI"))
 					{
 						strIsKey = " PRIMARY KEY ";
+					}
+					else
+					{
+						strIsKey = "";
 					}
 
 					rchtxtSchema.Text += "\t";
