@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using MySql_Schema;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
