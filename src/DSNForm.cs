@@ -123,6 +123,7 @@ namespace MySql_Schema
 				{
 					arrDSN.Add(root);
 				}
+				mykey.Close();
 			}
 
 			// Same listing for DSNs defined only for the current user.
@@ -136,6 +137,7 @@ namespace MySql_Schema
 				{
 					arrDSN.Add(root);
 				}
+				mykey.Close();
 			}
 
 			object[] tdarrDSN = arrDSN.ToArray();
