@@ -256,6 +256,7 @@ namespace MySql_Schema
 		{
 			AboutForm frmAbout = new AboutForm();
 			frmAbout.ShowDialog(this);
+			frmAbout.Dispose();
 		}
 
 		/// <summary>
@@ -267,6 +268,7 @@ namespace MySql_Schema
 			DSNForm frmDSN = new DSNForm();
 			frmDSN.SetTxtDsn(this.txtDSN);
 			frmDSN.ShowDialog(this);
+			frmDSN.Dispose();
 		}
 
 		private void btnSaveTxt_Click(object sender, System.EventArgs e)
@@ -277,10 +279,17 @@ namespace MySql_Schema
 			{
 				this.txtSchema.Text = dlgSaveSchema.FileName;
 			}
+			dlgSaveSchema.Dispose();
 		}
 
 		private void btnRun_Click(object sender, System.EventArgs e)
 		{
+			// File.Open throws on an empty path, so saving waits until an output file is chosen.
+			if (chkbxSaveSchema.Checked && this.txtSchema.Text == "")
+			{
+				MessageBox.Show(this, "You have not chosen an output file");
+				return;
+			}
 			// The schema is built once and reused, so the saved file and the view show the same
 			// text.
 			if (chkbxSaveSchema.Checked || rbtnView.Checked)
@@ -303,6 +312,7 @@ namespace MySql_Schema
 				{
 					frmViewSchema.ShowDialog(this);
 				}
+				frmViewSchema.Dispose();
 			}
 			// Saving can run in the same click before the grid opens; only View and Grid exclude
 			// each other.
@@ -312,6 +322,7 @@ namespace MySql_Schema
 				frmViewDbGrid.setDSN(this.txtDSN.Text);
 				frmViewDbGrid.PrepareSchema();
 				frmViewDbGrid.ShowDialog(this);
+				frmViewDbGrid.Dispose();
 			}
 			// Shown only when no operation is selected at all.
 			if (rbtnGrid.Checked == false && chkbxSaveSchema.Checked == false && rbtnView.Checked == false)

@@ -155,7 +155,7 @@ namespace MySql_Schema
 			// that database.
 			rchtxtSchema.Text += mySQLConn.Database;
 			rchtxtSchema.Text += ";\r\n\r\n";
-			rchtxtSchema.Text += "USE DATABASE ";
+			rchtxtSchema.Text += "USE ";
 			rchtxtSchema.Text += mySQLConn.Database;
 			rchtxtSchema.Text += ";\r\n\r\n";
 
@@ -219,9 +219,9 @@ namespace MySql_Schema
 					rchtxtSchema.Text += ",";
 					rchtxtSchema.Text += "\r\n";
 				}
-				// Drops the last three characters, the ",\r\n" after the final column, so the
-				// column list ends without a trailing comma.
-				rchtxtSchema.Text = rchtxtSchema.Text.Substring(0, rchtxtSchema.Text.Length-3);			
+				// Cuts at the last comma, the one after the final column, with the line end behind it
+				// ("\r\n", or "\n" where the box folds it), so the column list ends without a comma.
+				rchtxtSchema.Text = rchtxtSchema.Text.Substring(0, rchtxtSchema.Text.LastIndexOf(','));			
 				rchtxtSchema.Text += "\r\n);\r\n\r\n";
 				myOtherReader.Close();
 			}

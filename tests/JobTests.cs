@@ -17,7 +17,7 @@ namespace MySql_Schema.Tests
 	public class JobTests : IDisposable
 	{
 		const string Script =
-			"CREATE DATABASE shop;\r\n\r\nUSE DATABASE shop;\r\n\r\n" +
+			"CREATE DATABASE shop;\r\n\r\nUSE shop;\r\n\r\n" +
 			"CREATE TABLE customer\r\n(\r\n" +
 			"\tid\tint(11) PRIMARY KEY  NOT NULL ,\r\n" +
 			"\tname\tvarchar(40) NOT NULL ,\r\n" +
@@ -84,10 +84,13 @@ namespace MySql_Schema.Tests
 		public void SaveSchemaWritesTheScript()
 		{
 			var said = new List<string>();
+			main.txtSchema.Text = "";
+			Answer(() => Click(main, "btnRun"), Record(said));
+			main.txtSchema.Text = output;
 			Answer(() => Click(main, "btnRun"), Record(said));
 
 			Assert.Equal(Script, File.ReadAllText(output));
-			Assert.Equal(new[] { "Done writing: " + output }, said);
+			Assert.Equal(new[] { "You have not chosen an output file", "Done writing: " + output }, said);
 		}
 
 		[Fact]
