@@ -116,9 +116,7 @@ namespace MySql_Schema
 			// Fill opens and closes it per call.
 			OdbcConnection cmd_conn = new OdbcConnection("DSN=" + this.strDSN);
 			db_conn.Open();
-			OdbcCommand temp_cmd = new OdbcCommand("SHOW TABLES", db_conn);
-			OdbcDataReader tables;
-			tables = temp_cmd.ExecuteReader();
+			OdbcDataReader tables = new OdbcCommand("SHOW TABLES", db_conn).ExecuteReader();
 
 			string cur_table = "";
 			this.dataGrid.CaptionText = "Database: " + db_conn.Database;
@@ -128,10 +126,10 @@ namespace MySql_Schema
 			{
 				cur_table = tables.GetString(0);
 				// Backticks in a name are doubled, so a`b is queried as `a``b`.
-				OdbcDataAdapter cmd = new OdbcDataAdapter("SELECT * FROM `" + cur_table.Replace("`", "``") + "`", cmd_conn);
+				OdbcDataAdapter adapter = new OdbcDataAdapter("SELECT * FROM `" + cur_table.Replace("`", "``") + "`", cmd_conn);
 				// Fill the DataSet.
 				dataSet.Tables.Add(cur_table);
-				cmd.Fill(dataSet, cur_table);
+				adapter.Fill(dataSet, cur_table);
 			}
 
 			// The view manager lets the grid navigate between all tables in the set.
