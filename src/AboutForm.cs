@@ -139,7 +139,7 @@ namespace MySql_Schema
 		/// </summary>
 		private void lnkEmail_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
-			System.Diagnostics.Process.Start("mailto:" + this.lnkEmail.Text.ToString());
+			System.Diagnostics.Process.Start("mailto:" + this.lnkEmail.Text);
 			// Recolours the link as visited once the mail client has been asked to open.
 			this.lnkEmail.LinkVisited = true;
 		}
