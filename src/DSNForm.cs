@@ -119,9 +119,9 @@ namespace MySql_Schema
 			arrDSN.Add("---------------------------------------------------------------");
 			if (mykey != null)
 			{
-				foreach (string root in mykey.GetValueNames())
+				foreach (string strName in mykey.GetValueNames())
 				{
-					arrDSN.Add(root);
+					arrDSN.Add(strName);
 				}
 				mykey.Close();
 			}
@@ -133,9 +133,9 @@ namespace MySql_Schema
 			arrDSN.Add("---------------------------------------------------------------");
 			if (mykey != null)
 			{
-				foreach (string root in mykey.GetValueNames())
+				foreach (string strName in mykey.GetValueNames())
 				{
-					arrDSN.Add(root);
+					arrDSN.Add(strName);
 				}
 				mykey.Close();
 			}
